@@ -58,6 +58,7 @@ namespace project_1
         private void listFolder_SelectedIndexChanged(object sender, EventArgs e)
         {
             Data folder = (Data)listFolder.SelectedItem;
+            listFile.SelectedIndex = -1;
             listFile.Items.Clear();
             foreach (Data item in files)
             {
