@@ -65,11 +65,11 @@ public class WebTests
     public void WorkLogIsKeptByTheServer()
     {
         Login();
+        string orders = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "orders.txt");
         foreach (string log in new[] { "日记 " + Guid.NewGuid(), "A&B #1 100% a+b " + Guid.NewGuid() })
         {
             project_1.Model.Message msg = Web.AddWorker(new Worker() { fbrand = "SFP-1G-LX", fpn = "SFP-1G-LX", fvendor = "GENERIC", fsn = "GN1G7788", fdate = "231130", fnumber = "5", fdes = "LX-1310nm.bin", fdescript = log });
             Assert.Equal(200, msg.status);
-            string orders = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "orders.txt");
             Assert.Equal("test\tSFP-1G-LX\tSFP-1G-LX\tGENERIC\tGN1G7788\t231130\t5\tLX-1310nm.bin\t" + log, File.ReadAllLines(orders).Last());
         }
     }
